@@ -35,7 +35,7 @@ namespace Obravel.Storage
             if (InstanceCache.TryGetInstance(key, Version, out obj))
                 return (T)obj;
 
-            if (Log.ShouldLog(LogLevel.DEBUG))
+            if (Log.ShouldLog(LogLevel.Debug))
             {
                 Log.d("Storage Get instantiate: {0}, version = {1}", key.ToStringFull(), Version);
             }
