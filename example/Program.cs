@@ -111,7 +111,7 @@ public class FruitGrid : EnumKeyGSI<Fruit, FruitRow, FruitKey>
 
 public enum ShopCode : byte { Buy = 1 }
 
-public enum ShopError : short { None = 0, NoMoney = 1 }
+public enum ShopError : short { None = 0 }
 
 public class BuyRequest : BaseRequest
 {
