@@ -1,8 +1,15 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Obravel.ByteParser;
 using Obravel.ByteParser.DataTypes;
 using Xunit;
+
+public class ReadableFloatArray : FloatArrayDataType
+{
+    public string Show(float[] data) { return ToViewString(data); }
+    public float[] Parse(string value) { return CustomParse(value); }
+}
 
 public class ByteParserTests
 {
@@ -20,6 +27,24 @@ public class ByteParserTests
             1.5f, "text", new byte[] { 1, 2 }, new short[] { -1, 2 }, new[] { 3, -4 }, new[] { 0.5f, -2f }
         };
         Assert.Equal(values, Methods.ToObjects(description, Methods.ToByteArray(description, values)));
+    }
+
+    [Fact]
+    public void FloatArraysShowAndParseBackUnderACommaCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            var floats = new ReadableFloatArray();
+            Assert.Equal(new[] { 0.5f, -2f }, floats.Parse(floats.Show(new[] { 0.5f, -2f })));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

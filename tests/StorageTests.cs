@@ -89,6 +89,8 @@ public class StorageTests
         BaseStorageItem cached;
         Assert.True(_cache.TryGetInstance(key, Storage.Version, out cached));
         Assert.Same(row, Storage.Get<FruitRow>(new StorageKey(42)));
+        Storage.Set(key, RowBytes(11, "blue"));
+        Assert.Equal(new object[] { 11, "blue" }, Storage.Get<FruitRow>(key).Data);
     }
 
     [Fact]
@@ -114,5 +116,12 @@ public class StorageTests
         Assert.Equal(new[] { Fruit.Apple, Fruit.Pear, Fruit.Plum }, values.Keys);
         Assert.Equal(new object[] { 25, "green" }, values[Fruit.Pear].Data);
         Assert.Equal(new object[] { 0, "" }, values[Fruit.Apple].Data);
+
+        // A row of another type in the cache fails the first load, which is then retried whole.
+        _cache.Add(new FruitKey(Fruit.Plum), Storage.Version, new FruitGrid());
+        var grid = Storage.Get<FruitGrid>(new StorageKey(101));
+        Assert.ThrowsAny<Exception>(() => grid.Values);
+        _cache.TryRemove(new FruitKey(Fruit.Plum));
+        Assert.Equal(3, grid.Values.Count);
     }
 }

@@ -90,17 +90,17 @@ namespace Obravel.Storage
                 Log.e("Incorrect storage type for key {0}, at index {1}, requested type {2}, desired type {3}.", 0, index, type.Type, BaseDataTypes[index].Type);
                 return null;
             }
-            // Data[index] is read here before the bounds check below, so a shorter Data array
-            // throws instead of returning null.
-            if (!BaseDataTypes[index].Validate(Data[index]))
+            // A missing or null value fails the type check, so it is logged and gives null.
+            var data = Data != null && Data.Length > index
+                ? Data[index]
+                : null;
+            if (!BaseDataTypes[index].Validate(data))
             {
-                Log.e("Incorrect storage type for key {0}, at index {1}, requested type {2}, desired type {3}.", 0, index, Data[index].GetType().Name, BaseDataTypes[index].Type);
+                Log.e("Incorrect storage type for key {0}, at index {1}, requested type {2}, desired type {3}.", 0, index, data == null ? null : data.GetType().Name, BaseDataTypes[index].Type);
                 return null;
             }
 
-            return Data != null && Data.Length > index
-                ? Data[index]
-                : null;
+            return data;
         }
         protected T Get<T>(int index)
         {

@@ -37,23 +37,22 @@ namespace Obravel.Storage
             {
                 if (_values != null)
                     return _values;
-                // Filled once on first access; rows are loaded through Storage.Get and cached
-                // afterwards.
-                _values = new Dictionary<T, TR>(Count);
+                // Filled once on first access; rows are loaded through Storage.Get and kept only
+                // when every row has loaded.
+                var values = new Dictionary<T, TR>(Count);
                 foreach (T innerKey in InnerKeys)
                 {
+                    TR value = null;
                     try
                     {
-                        _values.Add(innerKey, Get(innerKey));
+                        values.Add(innerKey, value = Get(innerKey));
                     }
                     catch (Exception e)
                     {
-                        // Get is called again when building the message, so a load failure throws
-                        // from here and the wrap is lost.
-                        throw new Exception(String.Format("Failed to add key={0}, value={1}", innerKey, Get(innerKey)), e);
+                        throw new Exception(String.Format("Failed to add key={0}, value={1}", innerKey, value), e);
                     }
                 }
-                return _values;
+                return _values = values;
             }
         }
 

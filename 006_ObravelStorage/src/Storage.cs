@@ -60,13 +60,13 @@ namespace Obravel.Storage
         public static void Set(StorageKey key, byte[] bytes)
         {
             Persistence.SaveKey(key, Version, bytes);
+            InstanceCache.TryRemove(key);
         }
         public static void Set(IDictionary<long, object> updated)
         {
             foreach (var pair in updated)
             {
-                // Each value must be a byte array or the cast throws; the cache is not cleared, so
-                // older instances can still be returned.
+                // Each value must be a byte array or the cast throws.
                 Set(new StorageKey(pair.Key), (byte[]) pair.Value);
             }
         }
@@ -76,10 +76,10 @@ namespace Obravel.Storage
             foreach (var key in keys)
             {
                 var storageKey = new StorageKey(key);
-                // Clears the cache before persistence so a reload cannot pick up the removed
+                // Clears the cache after persistence so a reload cannot pick up the removed
                 // entry.
-                InstanceCache.TryRemove(storageKey);
                 Persistence.Remove(storageKey);
+                InstanceCache.TryRemove(storageKey);
             }
         }
     }

@@ -1,6 +1,7 @@
 namespace Obravel.ByteParser.DataTypes
 {
     using System;
+    using System.Globalization;
     using System.IO;
     using Obravel.ByteParser;
 
@@ -48,20 +49,19 @@ namespace Obravel.ByteParser.DataTypes
             if (data == null || data.Length == 0)
                 return "0";
 
-            var value = new System.Text.StringBuilder(data[0].ToString());
+            var value = new System.Text.StringBuilder(data[0].ToString(CultureInfo.InvariantCulture));
             for (var i = 1; i < data.Length; i++)
-                value.AppendFormat(", {0}", data[i]);
+                value.AppendFormat(CultureInfo.InvariantCulture, ", {0}", data[i]);
             return value.ToString();
         }
 
         protected override float[] CustomParse(string value)
         {
-            // Single.Parse follows the current culture, so a comma decimal separator would be
-            // split here as a separator.
+            // Shown and parsed with the invariant culture, so a comma always separates values.
             var values = value.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
             var result = new float[values.Length];
             for (var i = 0; i < values.Length; i++)
-                result[i] = Single.Parse(values[i]);
+                result[i] = Single.Parse(values[i], CultureInfo.InvariantCulture);
             return result;
         }
     }
