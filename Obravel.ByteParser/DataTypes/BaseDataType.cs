@@ -33,7 +33,7 @@ namespace Obravel.ByteParser.DataTypes
         where T1 : struct, IComparable
     {
         /// <summary>
-        /// Not referenced by the shown members.
+        /// Not referenced by any member.
         /// </summary>
         const string EmptyByRef = "-";
 
