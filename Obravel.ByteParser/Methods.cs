@@ -61,11 +61,11 @@ namespace Obravel.ByteParser
                         }
                         catch (Exception e)
                         {
-                            var allRows = new StringBuilder();
+                            var allTypes = new StringBuilder();
                             foreach (var t in description)
-                                allRows.AppendFormat("{0}, ", t.ToString());
+                                allTypes.AppendFormat("{0}, ", t.ToString());
                             throw new Exception(string.Format("DataTypes[{0}], description[{1}]={2}, data[{1}]={3}",
-                                                              allRows.ToString(), i, description[i], data[i]), e);
+                                                              allTypes.ToString(), i, description[i], data[i]), e);
                         }
                     }
                 }

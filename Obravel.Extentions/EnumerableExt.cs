@@ -6,11 +6,11 @@ namespace Obravel.Extentions
 
     public static class EnumerableExt
     {
-        public static T RandomElement<T>(this IList<T> enumerable)
+        public static T RandomElement<T>(this IList<T> list)
         {
             // Assumes RandomRange excludes the upper bound, so the index stays below Count.
-            var index = CustomRandom.RandomRange(0, enumerable.Count);
-            return enumerable[index];
+            var index = CustomRandom.RandomRange(0, list.Count);
+            return list[index];
         }
 
         public static IEnumerable<T> RandomElement<T>(this IList<T> list, int count)

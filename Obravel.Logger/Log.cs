@@ -44,10 +44,10 @@ namespace Obravel.Logger
             Logger.Log(list.Length > 0 ? string.Format(format, list) : format);
         }
 
-        public static void i(object list)
+        public static void i(object obj)
         {
             if (!ShouldLog(LogLevel.Info)) return;
-            Logger.Log(list.ToString());
+            Logger.Log(obj.ToString());
         }
 
         public static void w(string format, params object[] list)
@@ -62,10 +62,10 @@ namespace Obravel.Logger
             Logger.LogError(list.Length > 0 ? string.Format(format, list) : format);
         }
 
-        public static void e(object list)
+        public static void e(object obj)
         {
             if (!ShouldLog(LogLevel.Error)) return;
-            Logger.LogError(list.ToString());
+            Logger.LogError(obj.ToString());
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Obravel.Storage
     public class StorageKey
     {
         long? _key;
-        byte[] _b;
+        byte[] _bytes;
 
         public StorageKey(long key)
         {
@@ -30,8 +30,8 @@ namespace Obravel.Storage
         }
         byte[] Bytes
         {
-            get { return _b ?? (_b = KeyToBytes(Key)); }
-            set { _b = value; }
+            get { return _bytes ?? (_bytes = KeyToBytes(Key)); }
+            set { _bytes = value; }
         }
 
         static long BytesToKey(byte[] bytes)

@@ -23,7 +23,7 @@ namespace Obravel.Operations.CustomOperations
     public abstract class BaseOperation
     {
         protected FailCallback OnFail;
-        private OperationResponseHandler _onResponseResponseHandler;
+        private OperationResponseHandler _onResponseHandler;
         /// <summary>
         /// Shared by every operation, so it must be set before the first request is sent. It gets
         /// the code, the parameters and the encryption flag.
@@ -32,7 +32,7 @@ namespace Obravel.Operations.CustomOperations
 
         protected void SendRequest(OperationResponseHandler onResponse, Dictionary<byte, object> opParameters = null, FailCallback onFail = null)
         {
-            _onResponseResponseHandler = onResponse;
+            _onResponseHandler = onResponse;
             OnFail = onFail;
 
             RequestAction.Invoke(Code, opParameters, IsEncrypted);
@@ -101,8 +101,8 @@ namespace Obravel.Operations.CustomOperations
         /// </summary>
         protected virtual void CallHandler(Dictionary<byte, object> dictionary)
         {
-            if (_onResponseResponseHandler != null)
-                _onResponseResponseHandler.Invoke(dictionary);
+            if (_onResponseHandler != null)
+                _onResponseHandler.Invoke(dictionary);
             PostProcess(dictionary);
         }
 
